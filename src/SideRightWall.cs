@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the track's right side walls.
+/// </summary>
+public class SideRightWall : MonoBehaviour {
+}
