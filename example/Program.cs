@@ -106,7 +106,7 @@ public static class Host
             s.AppendFormat(CultureInfo.InvariantCulture, "ship lane {0}, position {1:F2}, gems {2}, multiplier {3}, stuck:",
                 ship.lane, ship.tposition, ship.gemsTaken, ship.multiplier);
             foreach (CubeController cube in UnityEngine.Object.FindObjectsOfType(typeof(CubeController)))
-                if (cube.isSticked) s.Append(" lane " + Math.Round(cube.cubeMesh.localPosition.x) + " colour " + cube.colorIndex + ";");
+                if (cube.isSticked && Vector3.Distance(cube.transform.position, ship.transform.position) < 0.01f) s.Append(" lane " + Math.Round(cube.cubeMesh.localPosition.x) + " colour " + cube.colorIndex + ";");
             s.Append("\n");
         }
         return s.ToString();

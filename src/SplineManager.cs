@@ -14,7 +14,7 @@ public class SplineManager : MonoBehaviour {
 
 	Vector3 GetNode(int index) {
 		// The first nodes lie on the axis, so every run starts straight.
-		if (index < 2) return new Vector3(0f, 0f, index * nodeDistance);
+		if (index <= 2) return new Vector3(0f, 0f, index * nodeDistance);
 		return new Vector3(PRandom.Range(index, -sideBend, sideBend),
 			PRandom.Range(index + 512, -heightBend, heightBend), index * nodeDistance);
 	}

@@ -121,6 +121,7 @@ namespace UnityEngine
         // Nothing is rendered here: the file is a placeholder.
         public static void CaptureScreenshot(string filename, int superSize)
         {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filename));
             System.IO.File.WriteAllBytes(filename, new byte[0]);
             System.Console.WriteLine("screenshot " + filename + " x" + superSize);
         }

@@ -75,7 +75,9 @@ namespace UnityEngine
         {
             this.name = name;
             Player.objects.Add(this);
-            ownTransform = AddComponent<Transform>();
+            ownTransform = new Transform { owner = this };
+            components.Add(ownTransform);
+            Player.live.Add(ownTransform);
         }
 
         public Transform transform { get { return ownTransform; } }
