@@ -96,8 +96,17 @@ public static class Host
     public static string Show()
     {
         StringBuilder s = new StringBuilder("scene " + Application.loadedLevelName + "\n");
+        TutorialManager tutorial = (TutorialManager)UnityEngine.Object.FindObjectOfType(typeof(TutorialManager));
+        TutorialMessage step = tutorial ? tutorial.stepsMessages[Math.Min(TutorialManager.currentLevel, tutorial.stepsMessages.Length - 1)] : null;
+        if (tutorial) s.Append("tutorial step " + TutorialManager.currentLevel + "\n");
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
+        {
+            // Hidden upgrade panels and the tutorial's other messages stand off the screen.
+            UpgradeHud panel = t.transform.parent != null ? t.transform.parent.GetComponent<UpgradeHud>() : null;
+            TutorialMessage message = t.GetComponent<TutorialMessage>();
+            if ((panel != null && panel.hidden) || (message != null && message != step)) continue;
             s.Append("text " + t.name + ": " + t.text.Replace("\n", "\\n") + "\n");
+        }
         DayTimeColorManager day = DayTimeColorManager.instance;
         if (day) s.Append("time of day: " + (day.isNight ? "night" : "day") + ", sky " + day.colorNow.sky + "\n");
         MainCubeController ship = (MainCubeController)UnityEngine.Object.FindObjectOfType(typeof(MainCubeController));

@@ -1,55 +1,12 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// The run as the example builds it, with the track's own generation stopped so that each test
-/// places the capsules and gems it needs, as TrackManager places them.
-/// </summary>
 public class RunTests : SceneTest
 {
-    MainCubeController ship;
-    TrackManager track;
-
-    void StartRun(params (string key, int value)[] prefs)
-    {
-        Host.Reset();
-        foreach (var pref in prefs) PlayerPrefs.SetInt(pref.key, pref.value);
-        Player.LoadLevel("Ingame");
-        ship = Get<MainCubeController>("mainCube");
-        track = Get<TrackManager>("trackManager");
-        track.enabled = false;
-        Host.Wait(0.1f);
-    }
-
-    CubeController Capsule(int lane, int colour, float ahead = 0.1f)
-    {
-        CubeController cube = ((GameObject)Object.Instantiate(track.cubePrefab)).GetComponent<CubeController>();
-        cube.lane = lane;
-        cube.tposition = ship.tposition + ahead;
-        cube.mainCube = ship;
-        cube.spline = track.spline;
-        Material material = (Material)Object.Instantiate(cube.GetSharedMaterial());
-        cube.SetColorIndex(colour, material);
-        return cube;
-    }
-
-    GemController Gem(int lane)
-    {
-        GemController gem = ((GameObject)Object.Instantiate(track.gemsPrefabs[0])).GetComponent<GemController>();
-        gem.lane = lane;
-        gem.tposition = ship.tposition + 0.1f;
-        gem.mainCube = ship;
-        gem.transform.position = track.spline.GetPositionAtTime(gem.tposition);
-        gem.transform.rotation = track.spline.GetRotationAtTime(gem.tposition);
-        return gem;
-    }
-
-    bool Lost { get { return Host.Find("losePanel") != null; } }
-
     [Fact]
     public void TouchesChangeLaneAndStopAtTheEdges()
     {
-        StartRun();
+        StartRun("Ingame");
         for (int i = 0; i < 4; i++) Host.Touch(true);
         Assert.Equal(-3, ship.lane);
         for (int i = 0; i < 7; i++) Host.Touch(false);
@@ -60,7 +17,7 @@ public class RunTests : SceneTest
     [Fact]
     public void ASideCapsuleSticksAndAnotherSticksBeyondIt()
     {
-        StartRun();
+        StartRun("Ingame");
         CubeController near = Capsule(1, 0), far = Capsule(2, 1, 0.25f), apart = Capsule(-2, 1);
         Host.Wait(1.5f);
         Assert.True(near.isSticked && far.isSticked);
@@ -75,7 +32,7 @@ public class RunTests : SceneTest
     [Fact]
     public void ACapsuleOfTheStuckColourClearsOutwardRaisingTheMultiplier()
     {
-        StartRun();
+        StartRun("Ingame");
         Capsule(1, 0);
         Capsule(2, 1, 0.25f);
         Host.Wait(1.5f);
@@ -90,7 +47,7 @@ public class RunTests : SceneTest
     [Fact]
     public void AnotherColourKillsUnlessTheShieldTakesIt()
     {
-        StartRun(("SHIELD-LEVEL", 1));
+        StartRun("Ingame", ("SHIELD-LEVEL", 1));
         Assert.True(ship.upgradeHasShield);
         Capsule(1, 0);
         Host.Wait(1);
@@ -110,7 +67,7 @@ public class RunTests : SceneTest
     [Fact]
     public void AWallOfTheEdgeCapsulesColourKnocksItOff()
     {
-        StartRun();
+        StartRun("Ingame");
         Host.Touch(true);
         Host.Touch(true);
         CubeController cube = Capsule(-3, 2);
@@ -131,7 +88,7 @@ public class RunTests : SceneTest
     [Fact]
     public void GemsCountTimesTheMultiplierInTheShipsAndTheStuckLanes()
     {
-        StartRun();
+        StartRun("Ingame");
         Capsule(-1, 0);
         Host.Wait(1);
         ship.multiplier = 3;
@@ -181,7 +138,7 @@ public class RunTests : SceneTest
     [Fact]
     public void TheLossBanksTheGemsKeepsTheBestAndSlowsTime()
     {
-        StartRun(("TOTAL-GEMS", 10));
+        StartRun("Ingame", ("TOTAL-GEMS", 10));
         Gem(0);
         Host.Wait(2);
         Capsule(0, 1);
@@ -195,11 +152,12 @@ public class RunTests : SceneTest
         Assert.Equal(best.ToString(), Get<TextMesh>("bestTxt").text);
         Assert.False(Get<UpgradeHud>("gemUpgrade").hidden);
         Host.Wait(2);
+        GameManager.instance.startAtPosition = 0f;
         Host.Click("retryButton");
         Assert.Equal(1f, Time.timeScale);
         ship = Get<MainCubeController>("mainCube");
         track = Get<TrackManager>("trackManager");
-        track.enabled = false;
+        EmptyTrack();
         Capsule(0, 1);
         Host.Wait(3);
         Assert.True(Lost);
@@ -212,7 +170,7 @@ public class RunTests : SceneTest
     [Fact]
     public void AnUpgradeIsBoughtWithEnoughGemsAndTheOthersCheckAgain()
     {
-        StartRun(("TOTAL-GEMS", 1000));
+        StartRun("Ingame", ("TOTAL-GEMS", 1000));
         Capsule(0, 1);
         Host.Wait(3);
         Host.Click("multiplierGetIt");
@@ -234,7 +192,7 @@ public class RunTests : SceneTest
     [Fact]
     public void TheLastLevelUnlocksItsAchievementAndTheNextRunUsesIt()
     {
-        StartRun(("TOTAL-GEMS", 50000), ("MULTIPLIER-LEVEL", 13), ("GEM-LEVEL", 10));
+        StartRun("Ingame", ("TOTAL-GEMS", 50000), ("MULTIPLIER-LEVEL", 13), ("GEM-LEVEL", 10));
         Assert.Equal(14, ship.multiplier);
         Assert.Equal(11f, ship.upgradeGemsQ);
         Assert.Equal("MAX LEVEL!", Get<TextMesh>("gemDescription").text);
@@ -263,7 +221,7 @@ public class RunTests : SceneTest
         Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, -1 }, loader.patterns[2].lines[0].colors);
         Assert.Equal(1, loader.patterns[2].lines[1].qcubes);
 
-        StartRun();
+        StartRun("Ingame");
         PatternLoader.Pattern[] shipped = Get<PatternLoader>("trackManager").patterns;
         Assert.Contains(shipped, p => p.IsBig());
         Assert.Contains(shipped, p => !p.IsBig());
