@@ -89,7 +89,9 @@ public class MenuTests : SceneTest
         Host.Click("moregamesButton");
         Host.Click("highscoresButton");
         Host.Click("achievementsButton");
-        Assert.Contains("url market://search?q=pub:Game%20Studio\nsocial leaderboard\nsocial achievements\n", Output);
+        Assert.Contains("url market://search?q=pub:Game%20Studio\n", Output);
+        Assert.Contains("social leaderboard\n", Output);
+        Assert.Contains("social achievements\n", Output);
         Assert.True(Host.Find("hairMesh") == null || Host.Show("hairMesh").Contains("_MainTex hair"));
         foreach (string[] go in new[] { new[] { "toturialButton", "Tutorial" }, new[] { "aboutButton", "About" }, new[] { "feedbackButton", "FutureUpdates" } })
         {
@@ -108,7 +110,8 @@ public class MenuTests : SceneTest
         Host.Start("About");
         Host.Click("rateButton");
         Host.Click("moreGamesButton");
-        Assert.Contains("url market://details?id=example.gamestudio.arcade\nurl market://search?q=pub:Game%20Studio\n", Output);
+        Assert.Contains("url market://details?id=example.gamestudio.arcade\n", Output);
+        Assert.Contains("url market://search?q=pub:Game%20Studio\n", Output);
         Host.Click("closeButton");
         Assert.Equal("Story", Scene);
     }
@@ -121,7 +124,8 @@ public class MenuTests : SceneTest
         Assert.Contains("url mailto:info@studio.example?subject=I%27ve%20got%20some%20ideas%20for%20Kapsula%21&body=Hey%2C%20I%27ve%20got%20the%20next%20ideas%20to%20help%20improving%20Kapsula%3A\n", Output);
         Host.Click("rate");
         Host.Click("moreGames");
-        Assert.Contains("url market://details?id=example.gamestudio.arcade\nurl market://search?q=pub:Game%20Studio\n", Output);
+        Assert.Contains("url market://details?id=example.gamestudio.arcade\n", Output);
+        Assert.Contains("url market://search?q=pub:Game%20Studio\n", Output);
         Host.Click("back");
         Assert.Equal("Story", Scene);
     }

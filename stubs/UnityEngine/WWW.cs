@@ -10,24 +10,21 @@ namespace UnityEngine
     public class WWW
     {
         Task<string> request;
-        string failure;
+        string url, failure;
+        bool reported;
 
         public WWW(string url)
         {
+            this.url = url;
             System.Uri proxy;
             string setting = System.Environment.GetEnvironmentVariable("http_proxy");
             if (!System.Uri.TryCreate(setting ?? "", System.UriKind.Absolute, out proxy) || !IsThisMachine(proxy.Host))
             {
                 failure = "no network";
-                System.Console.WriteLine("www " + url + " failed: " + failure);
                 return;
             }
             HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(proxy), UseProxy = true });
-            request = client.GetStringAsync(url).ContinueWith(t =>
-            {
-                System.Console.WriteLine("www " + url + (t.IsFaulted ? " failed: " + t.Exception.GetBaseException().Message : " answered: " + t.Result));
-                return t.Result;
-            });
+            request = client.GetStringAsync(url);
         }
 
         static bool IsThisMachine(string host)
@@ -36,7 +33,17 @@ namespace UnityEngine
             return host == "localhost" || (IPAddress.TryParse(host.Trim('[', ']'), out address) && IPAddress.IsLoopback(address));
         }
 
-        public bool isDone { get { return request == null || request.IsCompleted; } }
+        // The outcome is printed once, when the game first sees it.
+        public bool isDone
+        {
+            get
+            {
+                bool done = request == null || request.IsCompleted;
+                if (done && !reported) System.Console.WriteLine("www " + url + (error != null ? " failed: " + error : " answered: " + text));
+                reported |= done;
+                return done;
+            }
+        }
 
         public string error
         {
