@@ -91,7 +91,7 @@ public class PRandom
     public static int Range(int pos, int min, int max)
     {
         float value = Range(pos, (float)min, (float)max);
-        int intValue = (int)value;
+        int intValue = (int)Mathf.Floor(value);
         if (intValue == max)
             intValue--;
         return intValue;

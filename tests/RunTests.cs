@@ -201,6 +201,7 @@ public class RunTests : SceneTest
         Host.Click("multiplierGetIt");
         Host.Click("multiplierConfirm");
         Assert.Contains("social achievement ach_unlock_all_multiplier 100%", Output);
+        GameManager.instance.startAtPosition = 0f;
         Host.Click("retryButton");
         Host.Wait(Host.Step);
         Assert.Equal(15, Get<MainCubeController>("mainCube").multiplier);
