@@ -79,7 +79,6 @@ namespace UnityEngine
                 }
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; }
         }
 
         /// <summary>Whether any part of it lies in front of the main camera.</summary>

@@ -91,7 +91,6 @@ namespace UnityEngine
         static Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }

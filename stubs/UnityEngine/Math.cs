@@ -111,8 +111,6 @@ namespace UnityEngine
             float roll = Mathf.Atan2(-r.x, r.y) * Mathf.Rad2Deg;
             return q * Euler(0, 0, roll);
         }
-
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
     }
 
     public struct Color
@@ -150,7 +148,6 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180.0 / System.Math.PI);
 
         public static float Abs(float f) { return System.Math.Abs(f); }
-        public static int Abs(int i) { return System.Math.Abs(i); }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
         public static float Asin(float f) { return (float)System.Math.Asin(f); }

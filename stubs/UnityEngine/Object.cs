@@ -95,7 +95,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            if (value) Player.Wake(this);
+            if (value) Player.Wake(this, true);
         }
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
