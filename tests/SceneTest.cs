@@ -18,6 +18,8 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         Console.SetOut(output);
+        // The location service is reached only through a proxy that a test names itself.
+        Environment.SetEnvironmentVariable("http_proxy", null);
     }
 
     public void Dispose()
