@@ -64,9 +64,9 @@ public static class Host
     public static bool Click(string name)
     {
         GameObject go = Find(name);
-        if (go == null)
+        if (go == null || !OnScreen(go.transform))
         {
-            Console.WriteLine("no object " + name + " here");
+            Console.WriteLine(go == null ? "no object " + name + " here" : name + " is off the screen");
             return false;
         }
         Player.Click(go);
@@ -96,17 +96,9 @@ public static class Host
     public static string Show()
     {
         StringBuilder s = new StringBuilder("scene " + Application.loadedLevelName + "\n");
-        TutorialManager tutorial = (TutorialManager)UnityEngine.Object.FindObjectOfType(typeof(TutorialManager));
-        TutorialMessage step = tutorial ? tutorial.stepsMessages[Math.Min(TutorialManager.currentLevel, tutorial.stepsMessages.Length - 1)] : null;
-        if (tutorial) s.Append("tutorial step " + TutorialManager.currentLevel + "\n");
+        if (UnityEngine.Object.FindObjectOfType(typeof(TutorialManager))) s.Append("tutorial step " + TutorialManager.currentLevel + "\n");
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
-        {
-            // Hidden upgrade panels and the tutorial's other messages stand off the screen.
-            UpgradeHud panel = t.transform.parent != null ? t.transform.parent.GetComponent<UpgradeHud>() : null;
-            TutorialMessage message = t.GetComponent<TutorialMessage>();
-            if ((panel != null && panel.hidden) || (message != null && message != step)) continue;
-            s.Append("text " + t.name + ": " + t.text.Replace("\n", "\\n") + "\n");
-        }
+            if (OnScreen(t.transform)) s.Append("text " + t.name + ": " + t.text.Replace("\n", "\\n") + "\n");
         DayTimeColorManager day = DayTimeColorManager.instance;
         if (day) s.Append("time of day: " + (day.isNight ? "night" : "day") + ", sky " + day.colorNow.sky + "\n");
         MainCubeController ship = (MainCubeController)UnityEngine.Object.FindObjectOfType(typeof(MainCubeController));
@@ -119,6 +111,20 @@ public static class Host
             s.Append("\n");
         }
         return s.ToString();
+    }
+
+    // Hidden upgrade panels and the tutorial's messages other than the current step's stand off the screen.
+    static bool OnScreen(Transform t)
+    {
+        TutorialManager tutorial = (TutorialManager)UnityEngine.Object.FindObjectOfType(typeof(TutorialManager));
+        TutorialMessage step = tutorial ? tutorial.stepsMessages[Math.Min(TutorialManager.currentLevel, tutorial.stepsMessages.Length - 1)] : null;
+        for (; t != null; t = t.parent)
+        {
+            UpgradeHud panel = t.GetComponent<UpgradeHud>();
+            TutorialMessage message = t.GetComponent<TutorialMessage>();
+            if ((panel != null && panel.hidden) || (message != null && message != step)) return false;
+        }
+        return true;
     }
 
     /// <summary>One object's place, activity, text and material.</summary>

@@ -36,7 +36,7 @@ public class TutorialTests : SceneTest
         Assert.False(Host.Click("continue3"));
         Host.Wait(1.5f);
         Host.Click("continue3");
-        Host.Click("continue3");
+        Host.Wait(0.5f);
         Assert.Equal(4, Step);
         Host.Wait(1.5f);
         Host.Click("continue4");
