@@ -395,6 +395,8 @@ public static class Scenes
             messages[i].maincube = ship;
             // Steps 3, 4 and 6 only ask the player to read on.
             if (i == 3 || i == 4 || i == 6) messages[i].continueButton = Btn("continue" + i, text.transform);
+            // The messages wait inactive until the manager starts them.
+            text.gameObject.SetActive(false);
         }
         TutorialManager tutorial = Add<TutorialManager>("tutorialManager");
         tutorial.stepsMessages = messages;

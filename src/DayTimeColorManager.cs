@@ -194,7 +194,7 @@ public class DayTimeColorManager : MonoBehaviour
 
         if (forceNight) {
             colorStart = colorNight;
-            transition = 0;
+            anim = 0;
         }
         
         colorNow.sky = NiceColorLerp(colorStart.sky, colorTarget.sky, anim);

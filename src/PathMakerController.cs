@@ -78,7 +78,7 @@ public class PathMakerController : MonoBehaviour
     void ChangeSideLeft()
     {
         // Next swap comes in 0.5 to 2 seconds, drawn from the seeded table.
-        nextChangeLeft = PRandom.Range((int)(nextChangeLeft * 10), 0.5f, 2);
+        nextChangeLeft = PRandom.Range((int)(createdSplineUpToTime * 10), 0.5f, 2);
         GameObject newSide;
         // The pool is used only once it holds more than 10 free walls; otherwise the starting wall
         // is cloned.
@@ -108,7 +108,7 @@ public class PathMakerController : MonoBehaviour
 
     void ChangeSideRight()
     {
-        nextChangeRight = PRandom.Range((int)(nextChangeLeft * 10), 0.5f, 2);
+        nextChangeRight = PRandom.Range((int)(createdSplineUpToTime * 10) + 512, 0.5f, 2);
         GameObject newSide;
         if (sideRightUnused.Count > 10)
         {

@@ -10,7 +10,7 @@ public class TutorialMessage : MonoBehaviour {
   [HideInInspector]
   public bool continueClicked;
 
-	void Start () {
+	void Awake () {
     normalPos = transform.localPosition;
     text = textmesh.text;
     if(continueButton!=null){
