@@ -152,17 +152,16 @@ public class DayTimeColorManager : MonoBehaviour
 
 		//Calculamos la duración aproximada del día
 		DateTime dNow = DateTime.Now;
-		// Hours; time is hours until sunrise and time2 hours until sunset, both negative once
-		// passed.
+		// Hours until sunrise and until sunset, both negative once passed.
 		float dayDuration = (float)(sunset -  sunrise).TotalHours;
-		float time = (float)(sunrise - now).TotalHours;
-		float time2 = (float)(sunset - now).TotalHours + 0.1f; // Add 0.1 to make theme smoothly switch to night when sun set
+		float hoursToSunrise = (float)(sunrise - now).TotalHours;
+		float hoursToSunset = (float)(sunset - now).TotalHours + 0.1f; // Add 0.1 to make theme smoothly switch to night when sun set
 		
 		// Night when sunrise is still ahead or sunset (plus 0.1 h, six minutes) is behind.
-		isNight = time2 < 0 || time > 0;
+		isNight = hoursToSunset < 0 || hoursToSunrise > 0;
 		
-		float sunset2sunrise = Mathf.Abs(time);
-		float sunset2sunrise2 = Mathf.Abs(time2);
+		float fromSunrise = Mathf.Abs(hoursToSunrise);
+		float fromSunset = Mathf.Abs(hoursToSunset);
 		
         ColorData colorStart;
 
@@ -177,11 +176,11 @@ public class DayTimeColorManager : MonoBehaviour
         float transition = 0f;
 
 		// Blends toward whichever event is nearer in time, past or future.
-		if (sunset2sunrise < sunset2sunrise2) {
-			transition = sunset2sunrise;
+		if (fromSunrise < fromSunset) {
+			transition = fromSunrise;
             colorTarget = colorSunsrise;
 		} else {
-			transition = sunset2sunrise2;
+			transition = fromSunset;
             colorTarget = colorSunset;
 		}
 

@@ -493,9 +493,9 @@ public class MainCubeController : MonoBehaviour {
 			// laneDif, adding one multiplier per removed capsule.
 			int ii = laneDif + 10;
 			int j = ii + laneDif;
-			int abc = 1;
+			int step = 1;
 			if (j < ii)
-				abc = -1;
+				step = -1;
 
 			col.speed = speed;
 			col.isSticked = false;
@@ -510,7 +510,7 @@ public class MainCubeController : MonoBehaviour {
 				}
 
 				stickeds[ii] = null;
-				ii += abc;
+				ii += step;
 				everUnstickWithKapsula = true;
 			}
 			

@@ -61,9 +61,9 @@ public class PathMakerController : MonoBehaviour
             // Each 0.01 step moves this transform, then every shaper decides for itself whether
             // enough movement happened to add a section.
             createdSplineUpToTime += 0.01f;
-            Vector3 postition = spline.GetPositionAtTime(createdSplineUpToTime);
+            Vector3 position = spline.GetPositionAtTime(createdSplineUpToTime);
             Quaternion rot = spline.GetRotationAtTime(createdSplineUpToTime);
-            transform.position = postition;
+            transform.position = position;
             transform.rotation = rot;
 
             foreach (RailShaper shaper in shapers)

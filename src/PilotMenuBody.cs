@@ -14,15 +14,15 @@ public class PilotMenuBody : MonoBehaviour
         // The int Range max is exclusive and -1 is included, so with n textures "none" has a 1 in
         // n+1 chance.
         int hair = Random.Range(-1, hairs.Length);
-        int bear = Random.Range(-1, bears.Length);
+        int beard = Random.Range(-1, bears.Length);
 
-        if (bear == -1)
+        if (beard == -1)
         {
             beardMesh.gameObject.SetActive(false);
         }
         else
         {
-            beardMesh.renderer.material.SetTexture("_MainTex", bears[bear]);
+            beardMesh.renderer.material.SetTexture("_MainTex", bears[beard]);
         }
 
         if (hair == -1)

@@ -183,7 +183,7 @@ public class RailShaper : MonoBehaviour
 
         int[] tris = mesh.triangles;
 
-        int trisLenght = 2 * newVertices.Length;
+        int trisLength = 2 * newVertices.Length;
         // Start of the previous ring, wrapping to the buffer end when the current slot is 0.
         int trisStart = currentVertex - newVertices.Length;
         if (trisStart < 0)
@@ -192,10 +192,10 @@ public class RailShaper : MonoBehaviour
         }
         // One quad per child between the previous and current ring. On the last quad, extra wraps
         // back to the ring's first vertex, which closes the tube.
-        for (int i2 = 0; i2 < trisLenght / 2; i2++)
+        for (int i2 = 0; i2 < trisLength / 2; i2++)
         {
             int extra = 0;
-            if (i2 == trisLenght / 2 - 1)
+            if (i2 == trisLength / 2 - 1)
             {
                 extra = newVertices.Length;
             }

@@ -26,11 +26,11 @@ public class TrackManager : MonoBehaviour {
 	void Update () {
     // Generation starts half a unit behind the ship, but never before the start position plus one
     // or before 2.
-    float camerapos = mainCube.tposition - 0.5f;
-    if(camerapos < GameManager.instance.startAtPosition + 1f) camerapos = GameManager.instance.startAtPosition + 1f;
-    if(camerapos < 2.0f) camerapos = 2.0f;
-    GenerateCubes(camerapos, mainCube.tposition + 1f);
-    GenerateGems(camerapos, mainCube.tposition + 1f);
+    float fromPos = mainCube.tposition - 0.5f;
+    if(fromPos < GameManager.instance.startAtPosition + 1f) fromPos = GameManager.instance.startAtPosition + 1f;
+    if(fromPos < 2.0f) fromPos = 2.0f;
+    GenerateCubes(fromPos, mainCube.tposition + 1f);
+    GenerateGems(fromPos, mainCube.tposition + 1f);
 	}
 
   void GenerateCubes(float frompos, float topos) {
@@ -56,13 +56,13 @@ public class TrackManager : MonoBehaviour {
     }
     PatternLoader.Pattern pattern;
     bool isBig = false;
-    int try_count = 0;
+    int tryCount = 0;
     // Retries with a different seed until the size matches mustBig; if the loader has no pattern
     // of that size, this never ends.
     do {
-      pattern = patterns.GetRandomPattern((int)(pos * 100f) + try_count);
+      pattern = patterns.GetRandomPattern((int)(pos * 100f) + tryCount);
       isBig = pattern.IsBig();
-      try_count++;
+      tryCount++;
     } while(isBig != mustBig);
     if(isBig) lastBigPatternPos = pos;
     foreach(var line in pattern.lines) {
@@ -88,8 +88,8 @@ public class TrackManager : MonoBehaviour {
     // ship.
     if(lane > 0) lane--;
     else lane++;
-    GameObject Newcube = AddCube(lane, mainCube.tposition);
-    mainCube.Stick(Newcube.GetComponent<CubeController>());
+    GameObject newCube = AddCube(lane, mainCube.tposition);
+    mainCube.Stick(newCube.GetComponent<CubeController>());
   }
 
   GameObject AddCube(int lane, float pos)

@@ -22,7 +22,7 @@ public class UpgradeHud : MonoBehaviour {
   bool bought;
   bool waitingConfirm;
   public bool hidden = true;
-  float notEnoghGemsFlashing;
+  float notEnoughGemsFlashing;
 
 	void Start () {
     // The panel starts 35 units above its resting y, which is the hidden position.
@@ -141,13 +141,13 @@ public class UpgradeHud : MonoBehaviour {
         }
       }
     }
-    if(notEnoghGemsFlashing > 0f) {
+    if(notEnoughGemsFlashing > 0f) {
       // Dividing by timeScale keeps the fade in real time while the game is slowed or paused; at a
       // timeScale of 0 this divides by zero.
-      notEnoghGemsFlashing -= Time.deltaTime * 1f / Time.timeScale;
-      Color c = new Color(1f, 0f, 0f, notEnoghGemsFlashing);
+      notEnoughGemsFlashing -= Time.deltaTime * 1f / Time.timeScale;
+      Color c = new Color(1f, 0f, 0f, notEnoughGemsFlashing);
       notEnoughGemsTxt.color = c;
-      if(notEnoghGemsFlashing <= 0f) {
+      if(notEnoughGemsFlashing <= 0f) {
         notEnoughGemsTxt.gameObject.SetActive(false);
       }
     }
@@ -181,7 +181,7 @@ public class UpgradeHud : MonoBehaviour {
     if(notEnoughGemsTxt == null) return;
     int totalGems = PlayerPrefs.GetInt("TOTAL-GEMS", 0);
     if(totalGems < upgradePrice) {
-      notEnoghGemsFlashing = 1f;
+      notEnoughGemsFlashing = 1f;
       notEnoughGemsTxt.gameObject.SetActive(true);
     }
   }
