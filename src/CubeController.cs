@@ -62,8 +62,8 @@ public class CubeController : MonoBehaviour {
 		{
 			// Falls from 1 to 0 in about 0.2 s; the colour, alpha included, is scaled by it.
 			gemFx -= Time.deltaTime * 5f;
-			if (!gemFxGO.gameObject.activeSelf) {
-				gemFxGO.gameObject.SetActive(true);
+			if (!gemFxGO.activeSelf) {
+				gemFxGO.SetActive(true);
 			}
 			Color c = gemFxColor * gemFx;
 			gemFxGO.renderer.material.color = c;
@@ -71,7 +71,7 @@ public class CubeController : MonoBehaviour {
 
 		if (gemFx < 0) {
 			gemFx = 0;
-			gemFxGO.gameObject.SetActive(false);
+			gemFxGO.SetActive(false);
 		}
 
 		// Stuck cubes are neither advanced nor moved here.
@@ -86,7 +86,7 @@ public class CubeController : MonoBehaviour {
 		// More than 0.5 behind the main cube is removed; otherwise the sound plays once, when
 		// first within 0.1 of it.
 		if (tposition < mainCube.tposition - .5f) {
-			DestroyObject(this.gameObject.gameObject);
+			DestroyObject(this.gameObject);
 		} else if (!dopplerPlayed && tposition < (mainCube.tposition + 0.1f)) {
 			dopplerPlayed = true;
 			if (MusicManager.sfxEnabled) {

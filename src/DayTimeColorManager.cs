@@ -151,7 +151,6 @@ public class DayTimeColorManager : MonoBehaviour
 		DateTime sunset = sunCalculator.CalculateSunSet ( DateTime.Now ).AddHours(utcOffset);
 
 		//Calculamos la duración aproximada del día
-		DateTime dNow = DateTime.Now;
 		// Hours until sunrise and until sunset, both negative once passed.
 		float dayDuration = (float)(sunset -  sunrise).TotalHours;
 		float hoursToSunrise = (float)(sunrise - now).TotalHours;

@@ -69,7 +69,6 @@ public class Flasher : MonoBehaviour {
 		}
 		if (shaking > 0f)
 		{
-			float j = shaking;
 			transform.localScale = localScale * scale;
 			shaking = 0f;
 

@@ -37,8 +37,7 @@ public class HUDFPS : MonoBehaviour
 		{
 			// Mean of per-frame rates over the interval.
 			float fps = accum / frames;
-			string format = System.String.Format("{0:F0} FPS", fps);
-			guiText.text = format;
+			guiText.text = System.String.Format("{0:F0} FPS", fps);
 			
 			timeleft = updateInterval;
 			accum = 0.0F;

@@ -38,7 +38,7 @@ public class HudGauge : MonoBehaviour {
 		Vector3 p = startPos;
 		// Shifts left by 2.05 per character beyond the count at Start, scaled by this object's x
 		// scale.
-		p.x -= ((float)curLen - referenceDigits) * 2.05f * (transform.localScale.x / 2.060485f);
+		p.x -= (curLen - referenceDigits) * 2.05f * (transform.localScale.x / 2.060485f);
 		transform.localPosition = p;
 
 	}

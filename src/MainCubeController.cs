@@ -209,7 +209,7 @@ public class MainCubeController : MonoBehaviour {
 		locpos.x = Mathf.Lerp(locpos.x, lane, Time.deltaTime * 20f);
 		ship.localPosition = locpos;
 
-		for (int i = 0; i < 20; i++) {
+		for (int i = 0; i < stickeds.Length; i++) {
 			CubeController st = stickeds[i];
 			if (st != null) {
 				st.transform.position = p;
@@ -540,7 +540,7 @@ public class MainCubeController : MonoBehaviour {
 		if (died)
 			yield break;
 
-		for (int i = 0; i < 20; i++) {
+		for (int i = 0; i < stickeds.Length; i++) {
 			CubeController cc = stickeds[i];
 			if (cc != null) {
 				cc.speed = 0f;
@@ -667,7 +667,7 @@ public class MainCubeController : MonoBehaviour {
 	void MakeTrackCollider() {
 		RailShaper[] rs = (RailShaper[])FindObjectsOfType(typeof(RailShaper));
 		foreach(RailShaper r in rs) {
-			MeshCollider mc = r.gameObject.AddComponent<MeshCollider>();
+			r.gameObject.AddComponent<MeshCollider>();
 		}
 	}
 

@@ -20,14 +20,12 @@ public class PRandom
     public static string GetDailySeedId()
     {
         // Daily seed is the local date, so it only changes once per day.
-        string today = System.DateTime.Now.ToString("d-M-y");
-        return today;
+        return System.DateTime.Now.ToString("d-M-y");
     }
 
     public static string GetRandomSeedId()
     {
-        string today = Random.Range(0f, 10f).ToString();
-        return today;
+        return Random.Range(0f, 10f).ToString();
     }
 
     public static void SetDailySeed()
@@ -71,8 +69,7 @@ public class PRandom
         if (pos < 0)
             pos = -pos;
         pos %= data.Length;
-        int r = data[pos];
-        return r;
+        return data[pos];
     }
 
     public static float Float(int pos)

@@ -35,7 +35,6 @@ public class TrackManager : MonoBehaviour {
 
   void GenerateCubes(float frompos, float topos) {
     if(frompos > topos) return;
-    LinkedList<CubeController> newCubes = new LinkedList<CubeController>();
     // Only one pattern is added per frame even if topos is several patterns ahead; later frames
     // catch up.
     if(topos >= nextCubePos) {
@@ -111,8 +110,7 @@ public class TrackManager : MonoBehaviour {
     controller.SetColorIndex(ci, material);
     controller.mainCube = mainCube;
     controller.spline = spline;
-    Vector3 pospos = spline.GetPositionAtTime(pos);
-    cube.transform.position = pospos;
+    cube.transform.position = spline.GetPositionAtTime(pos);
     cube.transform.rotation = spline.GetRotationAtTime(pos);
     lastCubePos = nextCubePos;
     return cube;
@@ -162,8 +160,7 @@ public class TrackManager : MonoBehaviour {
     controller.lane = lane;
     controller.tposition = pos;
     controller.mainCube = mainCube;
-    Vector3 pospos = spline.GetPositionAtTime(pos);
-    gem.transform.position = pospos;
+    gem.transform.position = spline.GetPositionAtTime(pos);
     gem.transform.rotation = spline.GetRotationAtTime(pos);
     lastGemPos = nextGemPos;
   }

@@ -127,7 +127,6 @@ public class UpgradeHud : MonoBehaviour {
     if(Input.GetMouseButtonDown(0)) {
       if(waitingConfirm) {
         RaycastHit hit;
-        hit = new RaycastHit();
         if(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
         {
           // Clicking anywhere except the confirm button cancels the pending purchase, but a click

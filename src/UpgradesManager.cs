@@ -24,8 +24,7 @@ public class UpgradesManager {
   /// </summary>
   public int gemLevel {
     get{
-      int level = PlayerPrefs.GetInt("GEM-LEVEL", 0);
-      return level;
+      return PlayerPrefs.GetInt("GEM-LEVEL", 0);
     }
     set{
       PlayerPrefs.SetInt("GEM-LEVEL", value);
@@ -51,8 +50,7 @@ public class UpgradesManager {
 
   public int shieldLevel {
     get{
-      int level = PlayerPrefs.GetInt("SHIELD-LEVEL", 0);
-      return level;
+      return PlayerPrefs.GetInt("SHIELD-LEVEL", 0);
     }
     set{
       PlayerPrefs.SetInt("SHIELD-LEVEL", value);
@@ -62,8 +60,7 @@ public class UpgradesManager {
 
   public int multiplierLevel {
     get{
-      int level = PlayerPrefs.GetInt("MULTIPLIER-LEVEL", 0);
-      return level;
+      return PlayerPrefs.GetInt("MULTIPLIER-LEVEL", 0);
     }
     set{
       PlayerPrefs.SetInt("MULTIPLIER-LEVEL", value);
